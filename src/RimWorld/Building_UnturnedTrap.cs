@@ -27,16 +27,16 @@ namespace RimWorld
             }
             float statValue = this.GetStatValue(StatDefOf.TrapMeleeDamage);
             // The 0.8-1.2 roll is made once per spring, so all three hits share one damage value.
-            float num = statValue * Building_UnturnedTrap.DamageRandomFactorRange.RandomInRange;
+            float totalDamage = statValue * Building_UnturnedTrap.DamageRandomFactorRange.RandomInRange;
             // Total damage is split over three hits, e.g. 30 rolled becomes three hits of 10.
-            float num2 = num / Building_UnturnedTrap.DamageCount;
+            float damagePerHit = totalDamage / Building_UnturnedTrap.DamageCount;
             // Penetration follows per-hit damage: 10 damage gives 0.15.
-            float armorPenetration = num2 * 0.015f;
+            float armorPenetration = damagePerHit * 0.015f;
 
             for (int i = 0; i < Building_UnturnedTrap.DamageCount; i++)
             {
                 // GetNamed with false does not throw if "Stab_Leg" is absent.
-                DamageInfo dinfo = new DamageInfo(DefDatabase<DamageDef>.GetNamed("Stab_Leg", false), num2, armorPenetration, -1f, this, null, null, DamageInfo.SourceCategory.ThingOrUnknown, null);
+                DamageInfo dinfo = new DamageInfo(DefDatabase<DamageDef>.GetNamed("Stab_Leg", false), damagePerHit, armorPenetration, -1f, this, null, null, DamageInfo.SourceCategory.ThingOrUnknown, null);
                 DamageWorker.DamageResult damageResult = p.TakeDamage(dinfo);
                 // Only the first hit is logged, so one spring adds a single log entry.
                 if (i == 0)
