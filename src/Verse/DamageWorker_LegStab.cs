@@ -16,12 +16,12 @@ namespace Verse
             if (bodyPartRecord.depth != BodyPartDepth.Inside && Rand.Chance(def.stabChanceOfForcedInternal))
             {
                 //有几率转而获得该部位里的组织
-                BodyPartRecord bodyPartRecord2 = pawn.health.hediffSet.GetRandomNotMissingPart(dinfo.Def, BodyPartHeight.Bottom, BodyPartDepth.Inside, bodyPartRecord);
+                BodyPartRecord insidePart = pawn.health.hediffSet.GetRandomNotMissingPart(dinfo.Def, BodyPartHeight.Bottom, BodyPartDepth.Inside, bodyPartRecord);
                 // A non-inside part with no inner part under it yields null, so the outer part is
                 // kept.
-                if (bodyPartRecord2 != null)
+                if (insidePart != null)
                 {
-                    return bodyPartRecord2;
+                    return insidePart;
                 }
             }
             return bodyPartRecord;
