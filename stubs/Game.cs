@@ -88,7 +88,7 @@ namespace Verse
 
         public BodyPartRecord GetRandomNotMissingPart(DamageDef damDef, BodyPartHeight height, BodyPartDepth depth, BodyPartRecord partParent)
         {
-            List<BodyPartRecord> found = parts.FindAll(p => (height == 0 || p.height == height) && (depth == 0 || p.depth == depth) && (partParent == null || p.parent == partParent));
+            List<BodyPartRecord> found = parts.FindAll(p => (height == BodyPartHeight.Undefined || p.height == height) && (depth == BodyPartDepth.Undefined || p.depth == depth) && (partParent == null || p.parent == partParent));
             return found.Count == 0 ? null : found[(int)(Rand.Value * found.Count)];
         }
     }
